@@ -248,6 +248,20 @@ public class GameController : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// A piece is picked up only while the board waits, and grows to board size while it is dragged.
+	/// </summary>
+	public void PuzzleShapeTouchedDown(PuzzleShape PuzzleShape){
+		if (Status == States.WAITING){
+			DraggedPuzzleShape = PuzzleShape;
+			PrevDragPosition = GetMousePointer();
+			// No cell yet, so the shadow shows at the first cell the piece projects to.
+			PrevProjectedBoardCellIndex = -1;
+			LeanTween.scale(DraggedPuzzleShape.gameObject, new Vector3(ShapeFinalScale, ShapeFinalScale, ShapeFinalScale), 0.2f);
+			Status = States.DRAGGED;
+		}
+	}
+
+	/// <summary>
 	/// DraggedPuzzleShape must be set when this is called. It is cleared before the solve check.
 	/// </summary>
 	public void PuzzleShapeTouchedUp(PuzzleShape PuzzleShape){

@@ -1,9 +1,6 @@
-using BayatGames.SaveGameFree.Examples;
-using BayatGames.SaveGameFree.Serializers;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.SceneManagement;
 
 public class SharedObject : MonoBehaviour
 {
