@@ -84,8 +84,8 @@ public class MenuController : MonoBehaviour {
 			break;
 			
 		case States.DROP:
-			// The choice is acted on every frame after 1 s while DROP lasts. For Rate, the message
-			// is sent repeatedly, because Status stays DROP.
+			// The choice is acted on once 1 s has passed. After Rate the state goes back to IDLE
+			// with the timer at 0, so the message is sent once and the entrance plays again.
 			if(DeltaTime>1.0f){
 				switch(SelectedMenu){
 				case 0:
@@ -96,6 +96,8 @@ public class MenuController : MonoBehaviour {
 					break;
 				case 2:
 					UniRate.Instance.SendMessage("UniRateUserWantToRate");
+					Status=States.IDLE;
+					DeltaTime=0.0f;
 					break;
 				}
 			}
