@@ -257,7 +257,7 @@ public class SharedObject : MonoBehaviour
             case 69:
                 return "0,10,4,4,5,17,3";
             case 70:
-                return "0,10,3,17,5,1,161";
+                return "0,10,3,17,5,1,16";
             case 71:
                 return "10,10,1,5,5,8";
             case 72:

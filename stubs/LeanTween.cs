@@ -41,7 +41,7 @@ public class LeanTween : MonoBehaviour {
 		foreach (Tween Step in Tweens.ToArray()){
 			Step.Elapsed += Time.deltaTime;
 			float Done = Step.Elapsed >= Step.Seconds ? 1.0f : Step.Elapsed / Step.Seconds;
-			Vector3 Value = Step.From + (Step.To - Step.From) * Done;
+			Vector3 Value = Step.From * (1.0f - Done) + Step.To * Done;
 			if (Step.IsScale){
 				Step.Target.localScale = Value;
 			}else{
