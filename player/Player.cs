@@ -130,9 +130,9 @@ public static class Player {
 			}
 			Vector3 Position = Found.transform.position;
 			string Line = Found.name + " at (" + Format(Position.x) + ", " + Format(Position.y) + ") scale " + Format(Found.transform.localScale.x);
-			Text Text = (Text)Found.transform.GetComponent(typeof(Text));
-			Image Image = (Image)Found.transform.GetComponent(typeof(Image));
-			Animator Animator = (Animator)Found.transform.GetComponent(typeof(Animator));
+			Text Text = (Text)Found.GetComponent(typeof(Text));
+			Image Image = (Image)Found.GetComponent(typeof(Image));
+			Animator Animator = (Animator)Found.GetComponent(typeof(Animator));
 			if (Text != null){
 				Line += " text \"" + Text.text + "\"";
 			}
