@@ -41,6 +41,7 @@ public class GameController : MonoBehaviour {
     private float deltaTime;
     private bool HasAdShown;
     private InterstitialAd AdView;
+    private BannerView bannerView;
 	
 	void Start () {
 		PuzzleShapes = new List<PuzzleShape>();
@@ -64,12 +65,17 @@ public class GameController : MonoBehaviour {
 
 
         string addBannerId = "YOUR_BANNER_AD_UNIT_ID";
-        BannerView bannerView = new BannerView(addBannerId, AdSize.SmartBanner, AdPosition.Bottom);
+        bannerView = new BannerView(addBannerId, AdSize.SmartBanner, AdPosition.Bottom);
         // Create an empty ad request.
         AdRequest request = new AdRequest.Builder().Build();
         // Load the banner with the request.
         bannerView.LoadAd(request);
 
+    }
+
+    void OnDestroy()
+    {
+        bannerView.Destroy();
     }
 
     

@@ -2,6 +2,7 @@ using UnityEngine;
 using GoogleMobileAds.Api;
 
 public class HelpController : MonoBehaviour {
+    private BannerView bannerView;
 
 	// Use this for initialization
 	private void Start () {
@@ -13,12 +14,17 @@ public class HelpController : MonoBehaviour {
 
         string addBannerId = "YOUR_BANNER_AD_UNIT_ID";
         // The banner docks at the bottom, as on the game screen.
-        BannerView bannerView = new BannerView(addBannerId, AdSize.SmartBanner, AdPosition.Bottom);
+        bannerView = new BannerView(addBannerId, AdSize.SmartBanner, AdPosition.Bottom);
         // Create an empty ad request.
         AdRequest request = new AdRequest.Builder().Build();
         // Load the banner with the request.
         bannerView.LoadAd(request);
 
+    }
+
+    void OnDestroy()
+    {
+        bannerView.Destroy();
     }
 	
 	/// <summary>

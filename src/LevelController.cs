@@ -48,6 +48,7 @@ public class LevelController : MonoBehaviour {
 	public Sprite SolvedPuzzleCoinSprite;
 	public Sprite UnSolvedPuzzleCoinSprite;
 	private SharedObject SharedObject;
+	private BannerView LevelBanner;
 	
 	// Use this for initialization
 	void Start () {
@@ -76,9 +77,13 @@ public class LevelController : MonoBehaviour {
 	
 	private void LoadAdBanner(){
 		string AdUnitID="YOUR_ADMOB_AD_UNIT_ID";
-		BannerView LevelBanner=new BannerView(AdUnitID,AdSize.SmartBanner,AdPosition.Bottom);
+		LevelBanner=new BannerView(AdUnitID,AdSize.SmartBanner,AdPosition.Bottom);
 		AdRequest LevelAdRequest = new AdRequest.Builder().Build();
 		LevelBanner.LoadAd(LevelAdRequest);
+	}
+	
+	void OnDestroy () {
+		LevelBanner.Destroy();
 	}
 	
 	private void NormalizeButtonGroups(){

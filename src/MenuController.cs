@@ -26,6 +26,7 @@ public class MenuController : MonoBehaviour {
 	private AudioSource AudioManager;
 	public AudioClip[] Clips;
 	private SharedObject SharedObject;
+	private BannerView MenuBanner;
 	
 	// Use this for initialization
 	void Start () {
@@ -52,9 +53,13 @@ public class MenuController : MonoBehaviour {
 	
 	private void LoadAdBanner(){
 		string AdUnitID="YOUR_ADMOB_AD_UNIT_ID";
-		BannerView MenuBanner=new BannerView(AdUnitID,AdSize.SmartBanner,AdPosition.Bottom);
+		MenuBanner=new BannerView(AdUnitID,AdSize.SmartBanner,AdPosition.Bottom);
 		AdRequest MenuAdRequest = new AdRequest.Builder().Build();
 		MenuBanner.LoadAd(MenuAdRequest);
+	}
+	
+	void OnDestroy () {
+		MenuBanner.Destroy();
 	}
 	
 	// Update is called once per frame

@@ -29,6 +29,10 @@ namespace GoogleMobileAds.Api {
 		public void LoadAd(AdRequest Request){
 			Console.WriteLine("ad: banner " + AdUnitId + ", " + Size + " at " + Position);
 		}
+
+		public void Destroy(){
+			Console.WriteLine("ad: banner " + AdUnitId + " removed");
+		}
 	}
 
 	/// <summary>

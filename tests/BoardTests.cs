@@ -46,7 +46,7 @@ public class BoardTests {
 		Session Game = Open(1);
 		Assert.Contains("ad: interstitial", Game.Type("click Back"));
 		Assert.Equal(2, Application.loadedLevel);
-		Game.Type("click Back");
+		Assert.Contains("ad: banner YOUR_BANNER_AD_UNIT_ID removed", Game.Type("click Back"));
 		Assert.Equal(1, Application.loadedLevel);
 	}
 

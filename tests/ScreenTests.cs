@@ -9,7 +9,7 @@ public class ScreenTests {
 	public void MenuOpensEachChoiceRatesOnceAndEscapeQuits(){
 		Session Game = new Session();
 		Assert.Single(Regex.Matches(Game.Type("click Rate", "wait 3"), "open market://"));
-		Game.Type("click How");
+		Assert.Contains("ad: banner YOUR_ADMOB_AD_UNIT_ID removed", Game.Type("click How"));
 		Assert.Equal(3, Application.loadedLevel);
 		Game.Type("click Back", "click Play");
 		Assert.Equal(1, Application.loadedLevel);
@@ -20,7 +20,8 @@ public class ScreenTests {
 	[Fact]
 	public void HelpBackLoadsTheMenu(){
 		Session Game = new Session();
-		Game.Type("click How", "click Back");
+		Game.Type("click How");
+		Assert.Contains("ad: banner YOUR_BANNER_AD_UNIT_ID removed", Game.Type("click Back"));
 		Assert.Equal(0, Application.loadedLevel);
 	}
 
@@ -28,7 +29,8 @@ public class ScreenTests {
 	public void LevelPickerPagesOpensPuzzleEightyAndLeaves(){
 		Session Game = new Session();
 		Game.Shared.SetSolvedPuzzleIndex(3);
-		Game.Type("click Play", "click Back");
+		Game.Type("click Play");
+		Assert.Contains("ad: banner YOUR_ADMOB_AD_UNIT_ID removed", Game.Type("click Back"));
 		Assert.Equal(0, Application.loadedLevel);
 		Game.Type("click Play", "key Escape");
 		Assert.Equal(0, Application.loadedLevel);

@@ -38,7 +38,7 @@ namespace UnityEngine {
 		/// <summary>
 		/// One frame: Start once on components that have not started, in creation order; the touch's
 		/// OnMouseDown and OnMouseUp; Update on every active component; then the destroys and the
-		/// scene load that the frame asked for.
+		/// scene load that the frame asked for, with OnDestroy on each started component that goes.
 		/// </summary>
 		public static void Frame(){
 			foreach (MonoBehaviour Behaviour in Behaviours()){
@@ -69,7 +69,9 @@ namespace UnityEngine {
 			if (PendingLevel >= 0){
 				int Level = PendingLevel;
 				PendingLevel = -1;
-				Objects.RemoveAll(Old => !Kept.Contains(Old.transform.root.gameObject));
+				foreach (GameObject Old in Objects.FindAll(Old => !Kept.Contains(Old.transform.root.gameObject))){
+					Remove(Old);
+				}
 				Application.loadedLevel = Level;
 				Scenes[Level]();
 			}
@@ -121,9 +123,15 @@ namespace UnityEngine {
 		}
 
 		private static void Remove(GameObject Gone){
-			Objects.Remove(Gone);
-			foreach (Transform Child in Gone.transform.Children){
-				Remove(Child.gameObject);
+			if (Objects.Remove(Gone)){
+				foreach (Component Part in Gone.Components){
+					if (Part is MonoBehaviour && ((MonoBehaviour)Part).Started){
+						Safely(() => Call(Part, "OnDestroy"));
+					}
+				}
+				foreach (Transform Child in Gone.transform.Children){
+					Remove(Child.gameObject);
+				}
 			}
 		}
 	}
