@@ -175,8 +175,8 @@ public class GameController : MonoBehaviour {
         PuzzleTitleText.text = "PUZZLE " + SharedObject.PuzzleIndex;
 
         if (SharedObject.HasPuzzleSolved(SharedObject.PuzzleIndex))
-            PuzzleLockImage.sprite = (Sprite)PuzzleOpenedSprite;
-        else PuzzleLockImage.sprite = (Sprite)PuzzleLockSprite;
+            PuzzleLockImage.sprite = PuzzleOpenedSprite;
+        else PuzzleLockImage.sprite = PuzzleLockSprite;
 
         string PuzzleLayout = SharedObject.GetPuzzle(SharedObject.PuzzleIndex);
         // The layout is a comma-separated list of prefab indices. One index selects both shape and
@@ -220,7 +220,7 @@ public class GameController : MonoBehaviour {
 	private void PuzzleSolved(){
         Status = States.PUZZLE_SOLVED;
 		PlayAudio(1);
-		PuzzleLockImage.sprite = (Sprite)PuzzleOpenedSprite;
+		PuzzleLockImage.sprite = PuzzleOpenedSprite;
 		
 		// The solved puzzle is recorded before the index advances. After 200 it wraps to 1.
 		SharedObject.SetSolvedPuzzleIndex(SharedObject.PuzzleIndex);

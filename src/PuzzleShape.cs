@@ -57,7 +57,7 @@ public class PuzzleShape : MonoBehaviour {
 		// x comes from CellIndex % width and y from CellIndex / width. The half-size offset then
 		// puts the piece's centre over its cells.
 		float PositionX=GameController.transform.position.x+(CellIndex%GameController.BoardWidthInCells)*GameController.BoardCellSize;
-		float PositionY=GameController.transform.position.y+(int)(CellIndex/GameController.BoardWidthInCells)*GameController.BoardCellSize;
+		float PositionY=GameController.transform.position.y+(CellIndex/GameController.BoardWidthInCells)*GameController.BoardCellSize;
 		PositionX+=WidthInCells*0.5f*GameController.BoardCellSize;
 		PositionY+=HeightInCells*0.5f*GameController.BoardCellSize;
 		return new Vector3(PositionX,PositionY,0);
