@@ -229,7 +229,7 @@ public class GameController : MonoBehaviour {
 			SharedObject.PuzzleIndex = 1;
 	}
 	
-	private bool CheckIfDraggedPuzzleIsClausingOnTheBoard(){
+	private bool CheckIfDraggedPuzzleIsClashingOnTheBoard(){
 		bool result = false;
 		
 		// True means the piece cannot go here: off the board, overhanging an edge, or overlapping
@@ -243,7 +243,7 @@ public class GameController : MonoBehaviour {
 			DraggedPuzzleShape.LoadShapeInBoardCells(ProjectedBoardCellIndex);
 			
 			foreach(PuzzleShape puzzleShape in PuzzleShapes){
-				if (puzzleShape != DraggedPuzzleShape && puzzleShape.IsClausing(DraggedPuzzleShape.ShapeInBoardCells)){
+				if (puzzleShape != DraggedPuzzleShape && puzzleShape.IsClashing(DraggedPuzzleShape.ShapeInBoardCells)){
 					result = true;
 					break;
 				}
@@ -271,7 +271,7 @@ public class GameController : MonoBehaviour {
 	/// DraggedPuzzleShape must be set when this is called. It is cleared before the solve check.
 	/// </summary>
 	public void PuzzleShapeTouchedUp(PuzzleShape PuzzleShape){
-		if (CheckIfDraggedPuzzleIsClausingOnTheBoard()){
+		if (CheckIfDraggedPuzzleIsClashingOnTheBoard()){
 			LeanTween.moveLocal(DraggedPuzzleShape.gameObject, DraggedPuzzleShape.InitialPosition, 0.2f);
 			LeanTween.scale(DraggedPuzzleShape.gameObject,new Vector3(ShapeInitialScale, ShapeInitialScale, ShapeInitialScale) , 0.2f);
 			DraggedPuzzleShape.TakenOutOfTheBoard();
@@ -315,7 +315,7 @@ public class GameController : MonoBehaviour {
 			if (ProjectedBoardCellIndex < 0){		
 				DraggedPuzzleShape.HideShadow();
             }else if (ProjectedBoardCellIndex != PrevProjectedBoardCellIndex){
-                if (CheckIfDraggedPuzzleIsClausingOnTheBoard()){
+                if (CheckIfDraggedPuzzleIsClashingOnTheBoard()){
 					DraggedPuzzleShape.HideShadow();
 				}else{
 					DraggedPuzzleShape.DisplayShadowAt(ProjectedBoardCellIndex);

@@ -72,7 +72,7 @@ public class PuzzleShape : MonoBehaviour {
 	/// <summary>
 	/// A piece that is not on the board never overlaps anything.
 	/// </summary>
-	public bool IsClausing(List<int> TargetBoardCells){
+	public bool IsClashing(List<int> TargetBoardCells){
 		if(IsDroppedOnBoard){
 			foreach(int TargetBoardCell in TargetBoardCells){
 				if(ShapeInBoardCells.Contains(TargetBoardCell)){
@@ -83,7 +83,7 @@ public class PuzzleShape : MonoBehaviour {
 		return false;
 	}
 	
-	public bool IsClausing(int Index){
+	public bool IsClashing(int Index){
 		if(IsDroppedOnBoard){
 			return ShapeInBoardCells.Contains(Index);
 		}
