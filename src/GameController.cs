@@ -64,8 +64,8 @@ public class GameController : MonoBehaviour {
     private void LoadAdBanner(){
 
 
-        string addBannerId = "YOUR_BANNER_AD_UNIT_ID";
-        bannerView = new BannerView(addBannerId, AdSize.SmartBanner, AdPosition.Bottom);
+        string adBannerId = "YOUR_BANNER_AD_UNIT_ID";
+        bannerView = new BannerView(adBannerId, AdSize.SmartBanner, AdPosition.Bottom);
         // Create an empty ad request.
         AdRequest request = new AdRequest.Builder().Build();
         // Load the banner with the request.

@@ -12,9 +12,9 @@ public class HelpController : MonoBehaviour {
     private void LoadAdBanner(){
 
 
-        string addBannerId = "YOUR_BANNER_AD_UNIT_ID";
+        string adBannerId = "YOUR_BANNER_AD_UNIT_ID";
         // The banner docks at the bottom, as on the game screen.
-        bannerView = new BannerView(addBannerId, AdSize.SmartBanner, AdPosition.Bottom);
+        bannerView = new BannerView(adBannerId, AdSize.SmartBanner, AdPosition.Bottom);
         // Create an empty ad request.
         AdRequest request = new AdRequest.Builder().Build();
         // Load the banner with the request.
